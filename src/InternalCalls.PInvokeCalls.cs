@@ -1,0 +1,107 @@
+using System;
+using System.Runtime.InteropServices;
+namespace UnityEngineProxy
+{
+	public static partial class InternalCalls
+	{
+		internal static class PInvokeCalls
+		{
+			const string Lib = "UnityPlayer";
+			[DllImport(Lib)] public static extern bool AudioSource_Get_Custom_PropBypassReverbZones(IntPtr self);
+			[DllImport(Lib)] public static extern bool AudioSource_Get_Custom_PropMute(IntPtr self);
+			[DllImport(Lib)] public static extern bool Microphone_CUSTOM_IsRecording(IntPtr deviceName);
+			[DllImport(Lib)] public static extern bool MovieTexture_Get_Custom_PropLoop(IntPtr self);
+			[DllImport(Lib)] public static extern bool MovieTexture_Get_Custom_PropIsPlaying(IntPtr self);
+			[DllImport(Lib)] public static extern bool MovieTexture_Get_Custom_PropIsReadyToPlay(IntPtr self);
+			[DllImport(Lib)] public static extern bool WebCamTexture_Get_Custom_PropIsPlaying(IntPtr self);
+			[DllImport(Lib)] public static extern bool WebCamTexture_Get_Custom_PropVideoVerticallyMirrored(IntPtr self);
+			[DllImport(Lib)] public static extern bool WebCamTexture_Get_Custom_PropDidUpdateThisFrame(IntPtr self);
+			[DllImport(Lib)] public static extern bool AnimationClip_Get_Custom_PropLegacy(IntPtr self);
+			[DllImport(Lib)] public static extern bool AnimationClip_Get_Custom_PropHumanMotion(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animation_Get_Custom_PropPlayAutomatically(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animation_Get_Custom_PropIsPlaying(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animation_Get_Custom_PropAnimatePhysics(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animation_Get_Custom_PropAnimateOnlyIfVisible(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropIsOptimizable(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropIsHuman(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropHasRootMotion(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropIsRootPositionOrRotationControlledByCurves(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropIsInitialized(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropApplyRootMotion(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropLinearVelocityBlending(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropHasTransformHierarchy(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropAllowConstantClipSamplingOptimization(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropStabilizeFeet(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropIsMatchingTarget(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_CUSTOM_CheckIfInIKPassInternal(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropLayersAffectMassCenter(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropLogWarnings(IntPtr self);
+			[DllImport(Lib)] public static extern bool Animator_Get_Custom_PropFireEvents(IntPtr self);
+			[DllImport(Lib)] public static extern bool Avatar_Get_Custom_PropIsValid(IntPtr self);
+			[DllImport(Lib)] public static extern bool Avatar_Get_Custom_PropIsHuman(IntPtr self);
+			[DllImport(Lib)] public static extern bool AnimationClipPlayable_CUSTOM_GetApplyFootIK(IntPtr that);
+			[DllImport(Lib)] public static extern bool AnimationClipPlayable_CUSTOM_GetRemoveStartOffset(IntPtr that);
+			[DllImport(Lib)] public static extern bool TerrainData_CUSTOM_NeedUpgradeScaledTreePrototypes(IntPtr self);
+			[DllImport(Lib)] public static extern bool Terrain_Get_Custom_PropCollectDetailPatches(IntPtr self);
+			[DllImport(Lib)] public static extern bool Terrain_Get_Custom_PropCastShadows(IntPtr self);
+			[DllImport(Lib)] public static extern bool Terrain_Get_Custom_PropDrawHeightmap(IntPtr self);
+			[DllImport(Lib)] public static extern bool Terrain_Get_Custom_PropDrawTreesAndFoliage(IntPtr self);
+			[DllImport(Lib)] public static extern bool Tree_Get_Custom_PropHasSpeedTreeWind(IntPtr self);
+			[DllImport(Lib)] public static extern bool GUIText_Get_Custom_PropRichText(IntPtr self);
+			[DllImport(Lib)] public static extern bool TextMesh_Get_Custom_PropRichText(IntPtr self);
+			[DllImport(Lib)] public static extern bool Font_Get_Custom_PropDynamic(IntPtr self);
+			[DllImport(Lib)] public static extern bool Canvas_Get_Custom_PropIsRootCanvas(IntPtr self);
+			[DllImport(Lib)] public static extern bool Canvas_Get_Custom_PropOverridePixelPerfect(IntPtr self);
+			[DllImport(Lib)] public static extern bool Canvas_Get_Custom_PropPixelPerfect(IntPtr self);
+			[DllImport(Lib)] public static extern bool Canvas_Get_Custom_PropOverrideSorting(IntPtr self);
+			[DllImport(Lib)] public static extern bool CanvasGroup_Get_Custom_PropInteractable(IntPtr self);
+			[DllImport(Lib)] public static extern bool CanvasGroup_Get_Custom_PropBlocksRaycasts(IntPtr self);
+			[DllImport(Lib)] public static extern bool CanvasGroup_Get_Custom_PropIgnoreParentGroups(IntPtr self);
+			[DllImport(Lib)] public static extern bool CanvasRenderer_Get_Custom_PropIsMask(IntPtr self);
+			[DllImport(Lib)] public static extern bool CanvasRenderer_Get_Custom_PropHasRectClipping(IntPtr self);
+			[DllImport(Lib)] public static extern bool CanvasRenderer_Get_Custom_PropHasPopInstruction(IntPtr self);
+			[DllImport(Lib)] public static extern bool CanvasRenderer_Get_Custom_PropCull(IntPtr self);
+			[DllImport(Lib)] public static extern bool CanvasRenderer_Get_Custom_PropHasMoved(IntPtr self);
+			[DllImport(Lib)] public static extern bool UnityAdsInternal_CUSTOM_CanShowAds(IntPtr zoneId);
+			[DllImport(Lib)] public static extern bool WorldAnchor_CUSTOM_INTERNAL_CALL_IsLocated_Internal(IntPtr self);
+			[DllImport(Lib)] public static extern bool AssetBundle_CUSTOM_Contains(IntPtr self, IntPtr name);
+			[DllImport(Lib)] public static extern bool Caching_CUSTOM_INTERNAL_CALL_IsVersionCached(IntPtr url, IntPtr hash);
+			[DllImport(Lib)] public static extern bool Caching_CUSTOM_INTERNAL_CALL_MarkAsUsed(IntPtr url, IntPtr hash);
+			[DllImport(Lib)] public static extern bool Component_CUSTOM_CompareTag(IntPtr self, IntPtr tag);
+			[DllImport(Lib)] public static extern bool Matrix4x4_CUSTOM_INTERNAL_CALL_Invert(IntPtr inMatrix, IntPtr dest);
+			[DllImport(Lib)] public static extern bool Bounds_CUSTOM_INTERNAL_CALL_Internal_Contains(IntPtr m, IntPtr point);
+			[DllImport(Lib)] public static extern bool Transform_CUSTOM_IsChildOf(IntPtr self, IntPtr parent);
+			[DllImport(Lib)] public static extern bool Material_CUSTOM_IsKeywordEnabled(IntPtr self, IntPtr keyword);
+			[DllImport(Lib)] public static extern bool ProceduralMaterial_CUSTOM_HasProceduralProperty(IntPtr self, IntPtr inputName);
+			[DllImport(Lib)] public static extern bool ProceduralMaterial_CUSTOM_GetProceduralBoolean(IntPtr self, IntPtr inputName);
+			[DllImport(Lib)] public static extern bool ProceduralMaterial_CUSTOM_IsProceduralPropertyVisible(IntPtr self, IntPtr inputName);
+			[DllImport(Lib)] public static extern bool ProceduralMaterial_CUSTOM_IsProceduralPropertyCached(IntPtr self, IntPtr inputName);
+			[DllImport(Lib)] public static extern bool ColorUtility_CUSTOM_DoTryParseHtmlColor(IntPtr htmlString, IntPtr color);
+			[DllImport(Lib)] public static extern bool Camera_CUSTOM_IsFiltered(IntPtr self, IntPtr go);
+			[DllImport(Lib)] public static extern bool ComputeShader_CUSTOM_HasKernel(IntPtr self, IntPtr name);
+			[DllImport(Lib)] public static extern bool MonoBehaviour_CUSTOM_IsInvoking(IntPtr self, IntPtr methodName);
+			[DllImport(Lib)] public static extern bool GameObject_CUSTOM_CompareTag(IntPtr self, IntPtr tag);
+			[DllImport(Lib)] public static extern bool PlayerPrefs_CUSTOM_TrySetSetString(IntPtr key, IntPtr paramValue);
+			[DllImport(Lib)] public static extern bool AndroidJNI_CUSTOM_IsAssignableFrom(IntPtr clazz1, IntPtr clazz2);
+			[DllImport(Lib)] public static extern bool AndroidJNI_CUSTOM_IsSameObject(IntPtr obj1, IntPtr obj2);
+			[DllImport(Lib)] public static extern bool AndroidJNI_CUSTOM_IsInstanceOf(IntPtr obj, IntPtr clazz);
+			[DllImport(Lib)] public static extern bool AndroidJNI_CUSTOM_GetBooleanField(IntPtr obj, IntPtr fieldID);
+			[DllImport(Lib)] public static extern bool AndroidJNI_CUSTOM_GetStaticBooleanField(IntPtr clazz, IntPtr fieldID);
+			[DllImport(Lib)] public static extern bool WheelCollider_CUSTOM_GetGroundHit(IntPtr self, IntPtr hit);
+			[DllImport(Lib)] public static extern bool CharacterController_CUSTOM_INTERNAL_CALL_SimpleMove(IntPtr self, IntPtr speed);
+			[DllImport(Lib)] public static extern bool Rigidbody2D_CUSTOM_INTERNAL_CALL_OverlapPoint(IntPtr self, IntPtr point);
+			[DllImport(Lib)] public static extern bool NavMeshAgent_CUSTOM_INTERNAL_CALL_SetDestination(IntPtr self, IntPtr target);
+			[DllImport(Lib)] public static extern bool NavMeshAgent_CUSTOM_INTERNAL_CALL_Warp(IntPtr self, IntPtr newPosition);
+			[DllImport(Lib)] public static extern bool NavMeshAgent_CUSTOM_FindClosestEdge(IntPtr self, IntPtr hit);
+			[DllImport(Lib)] public static extern bool AudioMixer_CUSTOM_ClearFloat(IntPtr self, IntPtr name);
+			[DllImport(Lib)] public static extern bool Animation_CUSTOM_IsPlaying(IntPtr self, IntPtr name);
+			[DllImport(Lib)] public static extern bool Animator_CUSTOM_IsControlled(IntPtr self, IntPtr transform);
+			[DllImport(Lib)] public static extern bool Animator_CUSTOM_IsBoneTransform(IntPtr self, IntPtr transform);
+			[DllImport(Lib)] public static extern bool Animator_CUSTOM_GetBoolString(IntPtr self, IntPtr name);
+			[DllImport(Lib)] public static extern bool Animator_CUSTOM_IsParameterControlledByCurveString(IntPtr self, IntPtr name);
+			[DllImport(Lib)] public static extern bool AnimatorControllerPlayable_CUSTOM_GetBoolString(IntPtr that, IntPtr name);
+			[DllImport(Lib)] public static extern bool AnimatorControllerPlayable_CUSTOM_IsParameterControlledByCurveString(IntPtr that, IntPtr name);
+			[DllImport(Lib)] public static extern bool TerrainData_CUSTOM_HasUser(IntPtr self, IntPtr user);
+		}
+	}
+}
